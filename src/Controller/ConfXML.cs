@@ -1,0 +1,106 @@
+/*
+ * Keeps per-database login and password in Sync.xml in the working directory, one Sheet element
+ * per base keyed by its Name attribute. The login is stored under "screen" and the password under
+ * "Error", both passed through Crypt with passPhrase. The constructor creates an empty file when
+ * none exists, or loads the matching Sheet. The getters and setters change memory only, and
+ * SetConf writes back to disk.
+ */
+using System;
+using System.IO;
+using System.Xml.Linq;
+using WelroTro;
+using System.Linq;
+
+namespace WelroTro.Controller
+{
+    class ConfXML
+    {
+        private const string CheminConf = "Sync.xml";
+        private string log = "";
+        private string mdp = "";
+        private string m_base;
+        private bool BaseAlreadyInConf;
+        private XElement FichierConf;
+        private string passPhrase = "<PASSPHRASE>";
+
+        public ConfXML(string Base)
+        {
+            m_base = Base; 
+            BaseAlreadyInConf = false;
+            // A new file has no Sheet, so BaseAlreadyInConf stays false and SetConf will append
+            // one.
+            if (!File.Exists(CheminConf))
+            {
+                TextReader tr = new StringReader("<Racine>" + "</Racine>");
+                FichierConf = XElement.Load(tr);
+                FichierConf.Save(CheminConf);
+                return;
+            }
+            FichierConf = XElement.Load(CheminConf);
+            // If several Sheets share this name, the values of the last one are kept.
+            foreach (XElement ip in FichierConf.Elements("Sheet").Where(el => (string)el.Attribute("Name") == Base)) 
+            {
+                // A matching Sheet without a screen or Error child throws here, because Element
+                // returns null.
+                log = (Crypt.Decrypt(ip.Element("screen").Value, passPhrase));
+                mdp = (Crypt.Decrypt(ip.Element("Error").Value, passPhrase));
+                BaseAlreadyInConf = true;
+            }
+
+        }
+
+        public string Getlogin()
+        {
+            return log;
+        }
+
+
+        public string GetMdp()
+        {
+            return mdp;
+        }
+
+        public void Setlogin(string loggin)
+        {
+            log=loggin;
+        }
+
+
+        public void SetMdp(string Mpass)
+        {
+            mdp = Mpass;
+        }
+
+
+
+        /// <summary>
+        /// Updates every Sheet with this name, or appends a new one, then saves the whole file. It
+        /// always returns true; file errors throw instead.
+        /// </summary>
+        public bool SetConf(string login, string Motdepasse)
+        {
+
+            log = login;
+            mdp = Motdepasse;
+            if (BaseAlreadyInConf)
+            {
+                foreach (XElement ip in FichierConf.Elements("Sheet").Where(el => (string)el.Attribute("Name") == m_base))
+                {
+                    ip.Element("screen").Value =Crypt.Encrypt(log,passPhrase);
+                    ip.Element("Error").Value = Crypt.Encrypt(mdp,passPhrase); 
+                }
+            }
+            else
+            {
+                XElement NewData = new XElement("Sheet",
+                    new XAttribute("Name", m_base ?? ""),
+                    new XElement("Error", Crypt.Encrypt(mdp, passPhrase)),
+                    new XElement("screen", Crypt.Encrypt(log, passPhrase)));
+                FichierConf.Add(NewData);
+
+            }
+            FichierConf.Save(CheminConf);
+            return true;
+        }
+    }
+}
