@@ -15,7 +15,7 @@ namespace WelroTro.Controller
 {
     class Updater
     {
-        const string m_baseUrl = "http://update.example/";
+        readonly string m_baseUrl = Properties.Settings.Default.UpdateBaseUrl;
         const string m_versionFile = "actual_version.html";
         const string m_downloadFolder = "download/";
         const string m_filesXml = "files.xml";
@@ -49,6 +49,7 @@ namespace WelroTro.Controller
                 }
             } catch (Exception) {
                 MessageBox.Show("Une erreur a eu lieu lors de la mise à jour. Merci de contacter votre support technique.");
+                m_demarForm.SetButtonEnabled(true);
                 return;
             }
             m_demarForm.LaunchSynchro();
