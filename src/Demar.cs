@@ -46,7 +46,10 @@ namespace WelroTro
             // Try Update
             m_basePath = (string)this.CmbBase.SelectedValue;
             if (m_basePath == "")
+            {
+                SetButtonEnabled(true);
                 return;
+            }
 
             // Get Config
             m_conf = new ConfXML(CmbBase.Text);
@@ -64,6 +67,7 @@ namespace WelroTro
                 else
                 {
                     MessageBox.Show("Opération annulée");
+                    SetButtonEnabled(true);
                     return;
                 }
             }
@@ -71,6 +75,7 @@ namespace WelroTro
             if (m_conf.Getlogin() == "" || m_conf.GetMdp() == "")
             {
                 MessageBox.Show("Identifiant ou Mot de passe invalide");
+                SetButtonEnabled(true);
                 return;
             }
 
