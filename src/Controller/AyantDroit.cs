@@ -127,7 +127,7 @@ namespace WelroTro.Controller
                 switch(v.Name.ToString())
                 {
                     case "Aya1":
-                        v.Name = "N°SS_Assuré";
+                        v.Name = "Numéro_SS_Assuré";
                         break;
                     case "Aya2":
                         v.Name = "Date_de_naissance";
@@ -158,7 +158,7 @@ namespace WelroTro.Controller
         }
         /// <summary>
         /// Finds the local row by turning the N°SS in Aya1 back into a CodeAssuré, plus birth date
-        /// and rank. The date is wrapped in # signs as a date literal, for example #2001-03-05#.
+        /// and rank. The date is passed as it is, as the parameter value of a Date/Time column.
         /// This throws if Aya1, Aya2 or Aya3 is missing.
         /// </summary>
         protected override void SetFlagInAccessTo(string value, XElement element)
@@ -170,7 +170,7 @@ namespace WelroTro.Controller
             Dictionary<string, string> condition = new Dictionary<string, string>
             {
                 { "CodeAssuré", XMLAccess.searchDataForColumn(m_baseName, "Assurés", "CodeAssuré", "N°SS", element.Element("Aya1").Value, false) },
-                { "DateNaissanceAyantdroit", "#" + element.Element("Aya2").Value + "#" },
+                { "DateNaissanceAyantdroit", element.Element("Aya2").Value },
                 { "RangNais", element.Element("Aya3").Value }
             };
 

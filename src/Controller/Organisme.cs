@@ -193,8 +193,8 @@ namespace WelroTro.Controller
                         break;
                     case "Org3":
                         string[] splitAdresse = ele.Value.Split('\n');
-                        if (splitAdresse.Length >= 2) { newValue.Add("AdresseOrganisme", splitAdresse[1]); }
-                        if (splitAdresse.Length >= 3) { newValue.Add("Adresse2Organisme", splitAdresse[2]); }                        
+                        if (splitAdresse.Length >= 1) { newValue.Add("AdresseOrganisme", splitAdresse[0]); }
+                        if (splitAdresse.Length >= 2) { newValue.Add("Adresse2Organisme", splitAdresse[1]); }                        
                         break;
                     case "Org4":
                         newValue.Add("CPOrganisme", ele.Value);

@@ -36,19 +36,23 @@ namespace WelroTro.Tests
         public static string MakeBases()
         {
             string folder = NewFolder();
-            Start("stubs/make_bases.py", folder).WaitForExit();
+            Python(Stub("make_bases.py"), folder).WaitForExit();
             return Path.Combine(folder, "TaxiMartin.mdb");
         }
 
-        public static Process Start(string script, params string[] args)
+        public static string Stub(string name)
         {
-            string arguments = "\"" + Path.Combine(Root, script) + "\" \"" + string.Join("\" \"", args) + "\"";
-            return Process.Start(new ProcessStartInfo("python3", arguments) { UseShellExecute = false });
+            return Path.Combine(Root, "stubs", name);
         }
 
-        public static Process StartServer(int port, string script, params string[] args)
+        public static Process Python(params string[] args)
         {
-            Process server = Start(script, args);
+            return Process.Start(new ProcessStartInfo("python3", "\"" + string.Join("\" \"", args) + "\"") { UseShellExecute = false });
+        }
+
+        public static Process StartServer(int port, params string[] args)
+        {
+            Process server = Python(args);
             for (int i = 0; i < 100; i++)
             {
                 try
@@ -73,8 +77,8 @@ namespace WelroTro.Tests
 
         public Service()
         {
-            File.Copy(Path.Combine(Stubs.Root, "stubs", "service_data.xml"), DataFile);
-            m_server = Stubs.StartServer(8731, "stubs/service.py", "8731", DataFile);
+            File.Copy(Stubs.Stub("service_data.xml"), DataFile);
+            m_server = Stubs.StartServer(8731, Stubs.Stub("service.py"), "8731", DataFile);
         }
 
         public void Dispose()
