@@ -145,5 +145,13 @@ namespace WelroTro.Tests
             Assert.Equal(new[] { "0800111111", "0800222222", "0800333333" }, Sent(sent, "Com1"));
             Assert.False(Properties.Settings.Default.SynchroComplete);
         }
+
+        [Fact]
+        public void ASynchroKeepsTheVersionAtItsDefault()
+        {
+            Synchronise(new Complementaire(), Stubs.MakeBases(), PrioritaryChoice.CHOICE_SMARTVITALE);
+
+            Assert.Equal("1.0.0", new Properties.Settings().Version);
+        }
     }
 }

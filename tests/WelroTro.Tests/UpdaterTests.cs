@@ -21,7 +21,6 @@ namespace WelroTro.Tests
             File.WriteAllText("LisezMoi.txt", "WelroTro 1.0.0");
             // the test host does not read the program's application settings from app.config
             Properties.Settings.Default["UpdateBaseUrl"] = "http://127.0.0.1:8732/";
-            Properties.Settings.Default.Version = "1.0.0";
             Updater updater = new Updater();
             WebClient webClient = new WebClient();
             typeof(Updater).GetField("m_webClient", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater, webClient);
