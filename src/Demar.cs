@@ -41,15 +41,10 @@ namespace WelroTro
 
         private void BtnSync_Click(object sender, EventArgs e)
         {
-            BtnSync.Enabled = false;
-            
             // Try Update
             m_basePath = (string)this.CmbBase.SelectedValue;
             if (m_basePath == "")
-            {
-                SetButtonEnabled(true);
                 return;
-            }
 
             // Get Config
             m_conf = new ConfXML(CmbBase.Text);
@@ -67,7 +62,6 @@ namespace WelroTro
                 else
                 {
                     MessageBox.Show("Opération annulée");
-                    SetButtonEnabled(true);
                     return;
                 }
             }
@@ -75,10 +69,10 @@ namespace WelroTro
             if (m_conf.Getlogin() == "" || m_conf.GetMdp() == "")
             {
                 MessageBox.Show("Identifiant ou Mot de passe invalide");
-                SetButtonEnabled(true);
                 return;
             }
 
+            BtnSync.Enabled = false;
             labelAction.Text = "Mise à jour";
             Updater updater = new Updater();
             updater.DoUpdate(this);
