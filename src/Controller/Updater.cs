@@ -123,7 +123,13 @@ namespace WelroTro.Controller
 
         void update_DownloadedFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            ProcessFile();
+            // a failed download or switch stops the update before the new version is saved
+            if (e.Error != null || !ProcessFile())
+            {
+                MessageBox.Show("Une erreur a eu lieu lors de la mise à jour. Merci de contacter votre support technique.");
+                m_demarForm.SetButtonEnabled(true);
+                return;
+            }
 
             if (++m_currentIndex >= m_indexedFileElements.Count)
             {
@@ -133,7 +139,7 @@ namespace WelroTro.Controller
             StartNextDownload();
         }
 
-        void ProcessFile()
+        bool ProcessFile()
         {
             string localName = m_indexedFileElements[m_currentIndex].Element("Nom").Value;
             string localPath = m_indexedFileElements[m_currentIndex].Element("Chemin").Value;
@@ -150,7 +156,9 @@ namespace WelroTro.Controller
             catch (Exception) { 
                 // rollback on error
                 try { File.Move(localFile + ".bak", localFile); }  catch (Exception) { }
+                return false;
             }
+            return true;
         }
 
         void UpdateFinished()

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Reflection;
 using System.Threading;
+using System.Xml.Linq;
 using WelroTro.Controller;
 using Xunit;
 
@@ -32,7 +34,13 @@ namespace WelroTro.Tests
                 Call(updater, "StartNextDownload");
                 for (int i = 0; i < 50 && webClient.IsBusy; i++)
                     Thread.Sleep(100);
-                Call(updater, "ProcessFile");
+                Assert.True((bool)Call(updater, "ProcessFile"));
+
+                // a downloaded file that cannot be moved into place, here into a missing folder, fails the update
+                File.WriteAllText("LisezMoi.txt.dl", "WelroTro 1.0.2");
+                typeof(Updater).GetField("m_indexedFileElements", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(updater,
+                    new List<XElement> { new XElement("Fichier", new XElement("Nom", "LisezMoi.txt"), new XElement("Chemin", "absent/")) });
+                Assert.False((bool)Call(updater, "ProcessFile"));
             }
             finally
             {
