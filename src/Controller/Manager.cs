@@ -49,12 +49,13 @@ namespace WelroTro.Controller
 
             BackgroundWorker worker = sender as BackgroundWorker;
             worker.ReportProgress(5);
-            // The password goes through Crypt.Encode64 before being sent. A null result ends the
-            // work early, and RunWorkerCompleted then sees no error.
+            // The password goes through Crypt.Encode64 before being sent. A null result (the reply
+            // failed its SHA-1 check) ends the work with an error, so nothing is synchronised.
             XElement soapXML = XMLSoap.getXMLSoap(m_conf.Getlogin(), Crypt.Encode64(m_conf.GetMdp()));
             if (soapXML == null)
-                return;
+                throw new Exception("Erreur d'intégrité des données reçues");
             worker.ReportProgress(25);
+            int progress = 25;
             XElement toReturn = new XElement("Synchronisation");
             for (int i = 0; i < tabTableName.Length; i++)
             {
@@ -74,9 +75,8 @@ namespace WelroTro.Controller
                     if (XMLReturn != null)
                     {
                         toReturn = Tools.mergeXML(toReturn, XMLReturn);
-                        // Each table's step is added to the last reported value, which
-                        // ProgressChanged stored in m_progress.
-                        worker.ReportProgress(m_progress + 5);
+                        // Each table's step is added to the last value this worker reported.
+                        worker.ReportProgress(progress += 5);
                     }
                 }
             }

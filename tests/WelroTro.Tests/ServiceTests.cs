@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
@@ -30,13 +32,14 @@ namespace WelroTro.Tests
         }
 
         [Fact]
-        public void GetXmlSoapRefusesAReplyWhoseSha1DoesNotMatch()
+        public void AReplyWhoseSha1DoesNotMatchIsRefusedAndEndsTheSynchroInError()
         {
+            Directory.SetCurrentDirectory(Stubs.NewFolder());
             using (HttpListener listener = new HttpListener())
             {
                 listener.Prefixes.Add("http://127.0.0.1:8731/");
                 listener.Start();
-                listener.BeginGetContext(result =>
+                AsyncCallback answer = result =>
                 {
                     HttpListenerContext context = listener.EndGetContext(result);
                     byte[] reply = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body>"
@@ -45,9 +48,22 @@ namespace WelroTro.Tests
                     context.Response.ContentType = "text/xml; charset=utf-8";
                     context.Response.OutputStream.Write(reply, 0, reply.Length);
                     context.Response.Close();
-                }, null);
+                };
+                listener.BeginGetContext(answer, null);
+                listener.BeginGetContext(answer, null);
 
                 Assert.Null(XMLSoap.getXMLSoap(Login, Password));
+
+                // the synchronisation ends in error, not in success
+                Manager manager = new Manager();
+                ConfXML conf = new ConfXML("Taxi Martin");
+                conf.Setlogin(Login);
+                conf.SetMdp("martin2026");
+                typeof(Manager).GetField("m_conf", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, conf);
+                TargetInvocationException error = Assert.Throws<TargetInvocationException>(() =>
+                    typeof(Manager).GetMethod("manager_DoWork", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(manager,
+                        new object[] { new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(null) }));
+                Assert.Equal("Erreur d'intégrité des données reçues", error.InnerException.Message);
             }
         }
 
