@@ -24,7 +24,7 @@ namespace WelroTro.Controller
                 foreach (DataRow drSchema in dtSchema.Rows)
                 {
                     var tablesNames = drSchema["Table_Name"].ToString();
-                    if (tablesNames.StartsWith(tableName, StringComparison.InvariantCultureIgnoreCase))
+                    if (tablesNames.Equals(tableName, StringComparison.InvariantCultureIgnoreCase))
                     {
                         FillTable(dataSet, oleDbConnection, tableName, flagNotNull);
                     }

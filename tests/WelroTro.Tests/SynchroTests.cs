@@ -55,6 +55,18 @@ namespace WelroTro.Tests
         }
 
         [Fact]
+        public void ATableWhoseNameBeginsWithTheTablesIsLeftAside()
+        {
+            string basePath = Stubs.MakeBases();
+            Stubs.Python("-c", "import sqlite3, sys; db = sqlite3.connect(sys.argv[1]); "
+                + "db.execute('CREATE TABLE PrescripteurArchive AS SELECT * FROM Prescripteur'); db.commit()", basePath).WaitForExit();
+
+            XElement sent = Synchronise(new Prescripteur(), basePath, PrioritaryChoice.CHOICE_SMARTVITALE);
+
+            Assert.Equal(new[] { "750000001" }, Sent(sent, "Pre1"));
+        }
+
+        [Fact]
         public void Organisme()
         {
             string basePath = Stubs.MakeBases();
