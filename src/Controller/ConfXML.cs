@@ -97,6 +97,7 @@ namespace WelroTro.Controller
                     new XElement("Error", Crypt.Encrypt(mdp, passPhrase)),
                     new XElement("screen", Crypt.Encrypt(log, passPhrase)));
                 FichierConf.Add(NewData);
+                BaseAlreadyInConf = true;
 
             }
             FichierConf.Save(CheminConf);
