@@ -42,8 +42,8 @@ namespace WelroTro
         private void BtnSync_Click(object sender, EventArgs e)
         {
             // Try Update
-            m_basePath = (string)this.CmbBase.SelectedValue;
-            if (m_basePath == "")
+            m_basePath = this.CmbBase.SelectedValue as string;
+            if (string.IsNullOrEmpty(m_basePath))
                 return;
 
             // Get Config
