@@ -99,30 +99,30 @@ namespace WelroTro.Controller
         protected void SynchronizeFromSmartVitale()
         {
             Dictionary<string, string> primKeys;
-            XElement femme;
+            XElement localElement;
 
             // The same service document is passed to every table, so elements with another name
             // belong to other tables and are skipped.
-            foreach (XElement homme in m_soapXml.Elements())
+            foreach (XElement soapElement in m_soapXml.Elements())
             {
-                if (homme.Name == m_soapElementName)
+                if (soapElement.Name == m_soapElementName)
                 {
-                    primKeys = GetPrimaryKeysFromElement(homme);
+                    primKeys = GetPrimaryKeysFromElement(soapElement);
                     // The base GetPrimaryKeysFromElement returns null, which skips every element,
                     // so a subclass must override it for any syncing to happen.
                     if (primKeys == null)
                         continue;
 
-                    femme = Tools.findElement(m_accessXml, primKeys);
+                    localElement = Tools.findElement(m_accessXml, primKeys);
                     try
                     {
-                        if (femme != null)
+                        if (localElement != null)
                         {
-                            UserCheck(femme, homme);
+                            UserCheck(localElement, soapElement);
                         }
                         else
                         {
-                            XmlToBase(homme);
+                            XmlToBase(soapElement);
                         }
                     }
                     catch (Exception)
@@ -151,24 +151,24 @@ namespace WelroTro.Controller
         /// </summary>
         protected bool IsEqual(XElement sorayaData, XElement smartVitaleData)
         {
-            XElement soray;
-            DateTime soraday, smartday;
+            XElement sorayaElement;
+            DateTime sorayaDate, smartVitaleDate;
 
-            foreach (XElement smvit in smartVitaleData.Elements())
+            foreach (XElement smartVitaleElement in smartVitaleData.Elements())
             {
-                soray = Tools.findElementByName(sorayaData, smvit.Name.ToString());
-                if (soray == null)
+                sorayaElement = Tools.findElementByName(sorayaData, smartVitaleElement.Name.ToString());
+                if (sorayaElement == null)
                     return false; //happens only when the crm db is outdated.
                 try
                 {
-                    smartday = DateTime.ParseExact(smvit.Value, "dd/MM/yyyy", CultureInfo.InvariantCulture);
-                    soraday = DateTime.ParseExact(soray.Value, "yyyy-MM-dd", CultureInfo.InvariantCulture);
-                    if (!smartday.Equals(soraday))
+                    smartVitaleDate = DateTime.ParseExact(smartVitaleElement.Value, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                    sorayaDate = DateTime.ParseExact(sorayaElement.Value, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    if (!smartVitaleDate.Equals(sorayaDate))
                         return false;
                 }
                 catch (Exception)
                 {
-                    if (smvit.Value.ToUpper() != soray.Value.ToUpper())
+                    if (smartVitaleElement.Value.ToUpper() != sorayaElement.Value.ToUpper())
                         return false;
                 }
             }
