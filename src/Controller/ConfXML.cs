@@ -16,7 +16,7 @@ namespace WelroTro.Controller
     class ConfXML
     {
         private const string CheminConf = "Sync.xml";
-        private string log = "";
+        private string login = "";
         private string mdp = "";
         private string m_base;
         private bool BaseAlreadyInConf;
@@ -38,12 +38,12 @@ namespace WelroTro.Controller
             }
             FichierConf = XElement.Load(CheminConf);
             // If several Sheets share this name, the values of the last one are kept.
-            foreach (XElement ip in FichierConf.Elements("Sheet").Where(el => (string)el.Attribute("Name") == Base)) 
+            foreach (XElement sheet in FichierConf.Elements("Sheet").Where(el => (string)el.Attribute("Name") == Base)) 
             {
                 // A matching Sheet without a screen or Error child throws here, because Element
                 // returns null.
-                log = (Crypt.Decrypt(ip.Element("screen").Value, passPhrase));
-                mdp = (Crypt.Decrypt(ip.Element("Error").Value, passPhrase));
+                login = (Crypt.Decrypt(sheet.Element("screen").Value, passPhrase));
+                mdp = (Crypt.Decrypt(sheet.Element("Error").Value, passPhrase));
                 BaseAlreadyInConf = true;
             }
 
@@ -51,7 +51,7 @@ namespace WelroTro.Controller
 
         public string Getlogin()
         {
-            return log;
+            return login;
         }
 
 
@@ -60,9 +60,9 @@ namespace WelroTro.Controller
             return mdp;
         }
 
-        public void Setlogin(string loggin)
+        public void Setlogin(string login)
         {
-            log=loggin;
+            this.login=login;
         }
 
 
@@ -80,14 +80,14 @@ namespace WelroTro.Controller
         public bool SetConf(string login, string Motdepasse)
         {
 
-            log = login;
+            this.login = login;
             mdp = Motdepasse;
             if (BaseAlreadyInConf)
             {
-                foreach (XElement ip in FichierConf.Elements("Sheet").Where(el => (string)el.Attribute("Name") == m_base))
+                foreach (XElement sheet in FichierConf.Elements("Sheet").Where(el => (string)el.Attribute("Name") == m_base))
                 {
-                    ip.Element("screen").Value =Crypt.Encrypt(log,passPhrase);
-                    ip.Element("Error").Value = Crypt.Encrypt(mdp,passPhrase); 
+                    sheet.Element("screen").Value =Crypt.Encrypt(this.login,passPhrase);
+                    sheet.Element("Error").Value = Crypt.Encrypt(mdp,passPhrase); 
                 }
             }
             else
@@ -95,7 +95,7 @@ namespace WelroTro.Controller
                 XElement NewData = new XElement("Sheet",
                     new XAttribute("Name", m_base ?? ""),
                     new XElement("Error", Crypt.Encrypt(mdp, passPhrase)),
-                    new XElement("screen", Crypt.Encrypt(log, passPhrase)));
+                    new XElement("screen", Crypt.Encrypt(this.login, passPhrase)));
                 FichierConf.Add(NewData);
                 BaseAlreadyInConf = true;
 
