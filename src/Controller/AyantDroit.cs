@@ -178,14 +178,15 @@ namespace WelroTro.Controller
         }
 
         /// <summary>
-        /// Splits the fields into two maps. keys holds the columns to set and otherVals holds the
-        /// identifying columns (CodeAssuré, birth date, rank). On update otherVals is the condition
-        /// and keys are the values written; on insert the two are merged into one row.
+        /// Splits the fields into two maps. setValues holds the columns to set and whereValues
+        /// holds the identifying columns (CodeAssuré, birth date, rank). On update whereValues is
+        /// the condition and setValues are the values written; on insert the two are merged into
+        /// one row.
         /// </summary>
         protected override void XmlToBase(XElement Xml, bool insert = true)
         {
-            Dictionary<string,string> keys = new Dictionary<string, string>();
-            Dictionary<string,string> otherVals = new Dictionary<string, string>();
+            Dictionary<string,string> setValues = new Dictionary<string, string>();
+            Dictionary<string,string> whereValues = new Dictionary<string, string>();
             string codeAssure;
 
             foreach (XElement data in Xml.Elements())
@@ -194,7 +195,7 @@ namespace WelroTro.Controller
                 {
                     case "Aya1":
                         codeAssure = XMLAccess.searchDataForColumn(m_baseName, "Assurés", "CodeAssuré", "N°SS", data.Value, false);
-                        otherVals.Add("CodeAssuré", codeAssure);
+                        whereValues.Add("CodeAssuré", codeAssure);
                         continue;
                     case "Aya2":
                         if (data.Value == "")
@@ -205,37 +206,37 @@ namespace WelroTro.Controller
                         // instead.
                         if (Tools.isDateEtrangere(data.Value))
                         {
-                            otherVals.Add("DateNaissanceAyantdroit", (data.Value).Substring(0, 4) + "-01-01");
+                            whereValues.Add("DateNaissanceAyantdroit", (data.Value).Substring(0, 4) + "-01-01");
                             continue;
                         }
-                        otherVals.Add("DateNaissanceAyantdroit", data.Value);
+                        whereValues.Add("DateNaissanceAyantdroit", data.Value);
                         continue;
                     case "Aya3":
                         // An empty rank defaults to "1" and an empty rate to "100". An empty Aya2
                         // or Aya6 is left out, so that column is not written.
-                        otherVals.Add("RangNais", data.Value == "" ? "1" : data.Value);
+                        whereValues.Add("RangNais", data.Value == "" ? "1" : data.Value);
                         continue;
                     case "Aya4":
-                        keys.Add("NomAyantdroit", data.Value);
+                        setValues.Add("NomAyantdroit", data.Value);
                         continue;
                     case "Aya5":
-                        keys.Add("PrenomAyantdroit", data.Value);
+                        setValues.Add("PrenomAyantdroit", data.Value);
                         continue;
                     case "Aya6":
                         if (data.Value == "")
                             continue;
                         if (Tools.isDateEtrangere(data.Value))
                         {
-                            keys.Add("DateDroitsAyantdroit", (data.Value).Substring(0, 4) + "-12-31");
+                            setValues.Add("DateDroitsAyantdroit", (data.Value).Substring(0, 4) + "-12-31");
                             continue;
                         }
-                        keys.Add("DateDroitsAyantdroit", data.Value);
+                        setValues.Add("DateDroitsAyantdroit", data.Value);
                         continue;
                     case "Aya7":
-                        keys.Add("TauxAyantdroit", data.Value == "" ? "100" : data.Value);
+                        setValues.Add("TauxAyantdroit", data.Value == "" ? "100" : data.Value);
                         continue;
                     case "Aya8":
-                        keys.Add("LienPar", data.Value);
+                        setValues.Add("LienPar", data.Value);
                         continue;
                     default:
                         continue;
@@ -244,13 +245,13 @@ namespace WelroTro.Controller
             }
             // Clears Flag on every write, so a row taken from the service does not keep a local
             // change marker.
-            keys.Add("Flag", ""); //flag shouldn't be in the base anymore.
+            setValues.Add("Flag", ""); //flag shouldn't be in the base anymore.
             // A field name repeated in Xml makes Dictionary.Add throw, and the caller's catch then
             // skips that element.
             if (insert)
-                XMLAccess.InsertDataForTable(m_baseName, m_tableName, Tools.MergeStringDictionary(keys, otherVals));
+                XMLAccess.InsertDataForTable(m_baseName, m_tableName, Tools.MergeStringDictionary(setValues, whereValues));
             else
-                XMLAccess.UpdateDataForTable(m_baseName, m_tableName, keys, otherVals, false);
+                XMLAccess.UpdateDataForTable(m_baseName, m_tableName, setValues, whereValues, false);
         }
 
         /// <summary>
@@ -263,23 +264,21 @@ namespace WelroTro.Controller
             elRoot = base.GetOnlyValidElements(elRoot);
 
             XElement returnXml = new XElement(elRoot.Name);
-            XElement el, numSecu, date, rang;
+            XElement numSecu, date, rang;
             int nbRang = 0;
 
-            foreach(var inter in elRoot.Elements())
+            foreach(var row in elRoot.Elements())
             {
-                el = Tools.findElementByName(inter, "Aya1");
-                date = Tools.findElementByName(inter, "Aya2");
-                rang = Tools.findElementByName(inter, "Aya3");
-                if (el != null && date != null && rang != null)
+                numSecu = Tools.findElementByName(row, "Aya1");
+                date = Tools.findElementByName(row, "Aya2");
+                rang = Tools.findElementByName(row, "Aya3");
+                if (numSecu != null && date != null && rang != null)
                 {
-                    numSecu = el;
                     if (numSecu.Value.Length == 15)
                     {
-                        nbRang = 0;
                         if (int.TryParse(rang.Value, out nbRang) && nbRang >= 1 && nbRang <= 9)
                         {
-                            returnXml.Add(inter);
+                            returnXml.Add(row);
                         }
                     }
                 }
