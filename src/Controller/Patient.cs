@@ -82,10 +82,10 @@ namespace WelroTro.Controller
                             XElement flagEtr = Tools.findElementByName(el, "Pat9flagEtr");
                             if (flagEtr != null && flagEtr.Value != "0")
                             {
-                                XElement dateNaissEtr = Tools.findElementByName(el, "Pat9");
-                                if (dateNaissEtr != null)
+                                XElement dateNaissance = Tools.findElementByName(el, "Pat9");
+                                if (dateNaissance != null)
                                 {
-                                    dateNaissEtr.Value = Tools.formatDate(e.Value,true);
+                                    dateNaissance.Value = Tools.formatDate(e.Value,true);
                                 }                                                                                               
                             }
                             break;
@@ -283,7 +283,7 @@ namespace WelroTro.Controller
                         oldValue.Add("N°SS", ele.Value);
                         break;
                     case "Pat2":
-                        newValue.Add("CodeCivilité", ele.Value!="" ? ele.Value : "");
+                        newValue.Add("CodeCivilité", ele.Value);
                         break;
                     case "Pat3":
                         newValue.Add("PrénomAssuré", ele.Value);

@@ -39,8 +39,8 @@ namespace WelroTro.Controller
                             break;
                         case "CPPrescripteur":
                             d.Name = "Pre4";
-                            Match m1Match = Regex.Match(d.Value, "[0-9]+");
-                            if (m1Match != null) d.Value = m1Match.Groups[0].ToString();
+                            Match CPmatch = Regex.Match(d.Value, "[0-9]+");
+                            if (CPmatch != null) d.Value = CPmatch.Groups[0].ToString();
                             break;
                     }
                 }
