@@ -41,16 +41,16 @@ namespace WelroTro.Controller
             });
         }
 
-        public static XElement findElement(XElement list, Dictionary<string, string> primayKeys)
+        public static XElement findElement(XElement list, Dictionary<string, string> primaryKeys)
         {
-            if (primayKeys.Count <= 0) return null; ;
+            if (primaryKeys.Count <= 0) return null;
             bool foundElement;
             XElement elPrimaryKey;
             foreach (XElement element in list.Elements())
             {
                 foundElement = true;
-                if (primayKeys.ContainsKey("Name") && element.Name != primayKeys["Name"]) continue;
-                foreach (string key in primayKeys.Keys)
+                if (primaryKeys.ContainsKey("Name") && element.Name != primaryKeys["Name"]) continue;
+                foreach (string key in primaryKeys.Keys)
                 {
                     if (key == "Name") continue;
                     elPrimaryKey = element.Element(key);
@@ -59,7 +59,7 @@ namespace WelroTro.Controller
                         foundElement = false;
                         break;
                     }
-                    if (elPrimaryKey.Value != primayKeys[key])
+                    if (elPrimaryKey.Value != primaryKeys[key])
                     {
                         foundElement = false;
                         break;
@@ -85,7 +85,7 @@ namespace WelroTro.Controller
                 month = Convert.ToInt32(date.Substring(3, 2));
                 day = Convert.ToInt32(date.Substring(0, 2));
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 try
                 {
@@ -93,7 +93,7 @@ namespace WelroTro.Controller
                     month = Convert.ToInt32(date.Substring(5, 2));
                     day = Convert.ToInt32(date.Substring(8, 2));
                 }
-                catch (Exception e2)
+                catch (Exception)
                 {
                     return false;
                 }

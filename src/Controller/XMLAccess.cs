@@ -23,8 +23,8 @@ namespace WelroTro.Controller
 
                 foreach (DataRow drSchema in dtSchema.Rows)
                 {
-                    var tablesNames = drSchema["Table_Name"].ToString();
-                    if (tablesNames.Equals(tableName, StringComparison.InvariantCultureIgnoreCase))
+                    var schemaTableName = drSchema["Table_Name"].ToString();
+                    if (schemaTableName.Equals(tableName, StringComparison.InvariantCultureIgnoreCase))
                     {
                         FillTable(dataSet, oleDbConnection, tableName, flagNotNull);
                     }
@@ -49,7 +49,6 @@ namespace WelroTro.Controller
 
         public static string searchDataForColumn(string baseName, string tableName, string columnName, string columnIdName, string id, bool isInt = true)
         {
-            DataSet dataSet = new DataSet();
             using (OleDbConnection oleDbConnection = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + baseName))
             {
                 oleDbConnection.Open();
@@ -123,7 +122,6 @@ namespace WelroTro.Controller
 
         public static void UpdateDataForTable(string baseName, string tableName, string Set, string Where)
         {
-            DataSet dataSet = new DataSet();
             using (OleDbConnection oleDbConnection = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + baseName))
             {
                 oleDbConnection.Open();
@@ -164,7 +162,6 @@ namespace WelroTro.Controller
 
         public static void InsertDataForTable(string baseName, string tableName, string Into, string select)
         {
-            DataSet dataSet = new DataSet();
             using (OleDbConnection oleDbConnection = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + baseName))
             {
                 oleDbConnection.Open();
