@@ -42,7 +42,7 @@ namespace WelroTro.Controller
         {
             try
             {
-                if (CheckIfNeedUpdate() == true && AskUserForUpdate() == true)
+                if (CheckIfNeedUpdate() && AskUserForUpdate())
                 {
                     StartUpdate();
                     return;
@@ -114,8 +114,8 @@ namespace WelroTro.Controller
         void update_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             double bytesIn, totalBytes, percentage;
-            bytesIn = double.Parse(e.BytesReceived.ToString());
-            totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
+            bytesIn = e.BytesReceived;
+            totalBytes = e.TotalBytesToReceive;
             percentage = bytesIn / totalBytes * 100;
             
             m_demarForm.setProgressBarValue((int)percentage);
