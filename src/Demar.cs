@@ -96,8 +96,8 @@ namespace WelroTro
 
             // launch synchro
             labelAction.Text = "Synchronisation";
-            Manager mana = new Manager();
-            mana.DoSynchronisation(this, m_basePath, m_conf);
+            Manager manager = new Manager();
+            manager.DoSynchronisation(this, m_basePath, m_conf);
         }
     }
 }

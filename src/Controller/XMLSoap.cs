@@ -30,9 +30,9 @@ namespace WelroTro.Controller
             if (xmlSha1.ToUpper() != xmlTestSha1.ToUpper()) return null;//Erreur integrité xml reçu
 
 
-            string xmlTrimJustApp = Regex.Replace(xml, "&(?!(amp|apos|quot|lt|gt);)", "&amp;");
+            string xmlAmpersandsEscaped = Regex.Replace(xml, "&(?!(amp|apos|quot|lt|gt);)", "&amp;");
 
-            TextReader textReader = new StringReader(xmlTrimJustApp);
+            TextReader textReader = new StringReader(xmlAmpersandsEscaped);
             return XElement.Load(textReader);   
         }
 
@@ -56,7 +56,7 @@ namespace WelroTro.Controller
                     SendSoap(login, passwordEncoded, soap);
                     soap.RemoveAll();
                     i = 0;
-                    compteurSend += ((float)50) / ((float)nbSend);
+                    compteurSend += 50f / nbSend;
                     worker.ReportProgress((int)compteurSend);
                 }
             }
