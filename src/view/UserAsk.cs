@@ -27,29 +27,29 @@ namespace WelroTro.view
             dataDalroVio.Text = elementEntityName.Replace("_", " ") + Environment.NewLine;
             choiceCurrent.Text = "Toujours ce choix pour les " + elementEntityName + "s";
 
-            foreach (XElement ssElement in dalroVioData.Elements())
+            foreach (XElement dalroVioElement in dalroVioData.Elements())
             {
-                XElement lclElement = Tools.findElementByName(drasalixData, ssElement.Name.ToString());
+                XElement drasalixElement = Tools.findElementByName(drasalixData, dalroVioElement.Name.ToString());
 
-                if (lclElement == null)
-                    AddElementToCompare(lclElement, ssElement);
+                if (drasalixElement == null)
+                    AddElementToCompare(drasalixElement, dalroVioElement);
                 else
                 {
                     // Traitement des dates
                     try
                     {
-                        DateTime ssDateTime = DateTime.ParseExact(ssElement.Value, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-                        DateTime lclDateTime = DateTime.ParseExact(lclElement.Value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+                        DateTime dalroVioDateTime = DateTime.ParseExact(dalroVioElement.Value, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                        DateTime drasalixDateTime = DateTime.ParseExact(drasalixElement.Value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
 
-                        if(!ssDateTime.Equals(lclDateTime))
-                            AddElementToCompare(lclElement, ssElement);
+                        if(!dalroVioDateTime.Equals(drasalixDateTime))
+                            AddElementToCompare(drasalixElement, dalroVioElement);
                     }
 
                     // Traitement des chaînes ou valeurs numériques
                     catch (Exception)
                     {
-                        if (ssElement.Value.ToUpper() != lclElement.Value.ToUpper())
-                            AddElementToCompare(lclElement, ssElement);
+                        if (dalroVioElement.Value.ToUpper() != drasalixElement.Value.ToUpper())
+                            AddElementToCompare(drasalixElement, dalroVioElement);
                     }
                 }
             }
