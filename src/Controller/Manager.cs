@@ -54,8 +54,8 @@ namespace WelroTro.Controller
             XElement soapXML = XMLSoap.getXMLSoap(m_conf.Getlogin(), Crypt.Encode64(m_conf.GetMdp()));
             if (soapXML == null)
                 throw new Exception("Erreur d'intégrité des données reçues");
-            worker.ReportProgress(25);
             int progress = 25;
+            worker.ReportProgress(progress);
             XElement toReturn = new XElement("Synchronisation");
             for (int i = 0; i < tabTableName.Length; i++)
             {

@@ -48,8 +48,7 @@ namespace WelroTro.Controller
                     return;
                 }
             } catch (Exception) {
-                MessageBox.Show("Une erreur a eu lieu lors de la mise à jour. Merci de contacter votre support technique.");
-                m_demarForm.SetButtonEnabled(true);
+                UpdateFailed();
                 return;
             }
             m_demarForm.LaunchSynchro();
@@ -126,8 +125,7 @@ namespace WelroTro.Controller
             // a failed download or switch stops the update before the new version is saved
             if (e.Error != null || !ProcessFile())
             {
-                MessageBox.Show("Une erreur a eu lieu lors de la mise à jour. Merci de contacter votre support technique.");
-                m_demarForm.SetButtonEnabled(true);
+                UpdateFailed();
                 return;
             }
 
@@ -159,6 +157,12 @@ namespace WelroTro.Controller
                 return false;
             }
             return true;
+        }
+
+        void UpdateFailed()
+        {
+            MessageBox.Show("Une erreur a eu lieu lors de la mise à jour. Merci de contacter votre support technique.");
+            m_demarForm.SetButtonEnabled(true);
         }
 
         void UpdateFinished()
